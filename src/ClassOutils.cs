@@ -8,7 +8,7 @@ namespace RapidTools
 
         public void Run(string Appli)
         {
-
+            new ClassApplis().ShowApplications(Appli);
         }
     }
 }

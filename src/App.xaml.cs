@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace RapidTools
+{
+    public partial class App : Application
+    {
+    }
+}
