@@ -101,11 +101,11 @@ namespace RapidTools
                 {
                     Mouse.OverrideCursor = null;
                     ButtonNettoyage.IsEnabled = true;
-                    // Rescanning refreshes the caption, which is then compared against the
+                    // Rescanning refreshes the total, which is then compared against the
                     // empty-total text to decide whether anything remains.
                     ClassNettoyage.Scanner();
 
-                    if (TextBlockNettoyage.Text == "Taille totale à supprimer : 0 octet")
+                    if (TextBlockTailleTotale.Text == "Taille totale à supprimer : 0 octet")
                     {
                         ButtonNettoyage.IsEnabled = false;
                     }
