@@ -180,25 +180,30 @@ namespace RapidTools
                 // so each file is counted once.
                 foreach (var file in Directory.EnumerateFiles(Chemin, "*", SearchOption.TopDirectoryOnly))
                 {
+                    // A file that vanishes or can't be read meanwhile is skipped alone.
+                    long Taille;
+                    try { Taille = new FileInfo(file).Length; }
+                    catch (IOException) { continue; }
+
                     if (Choix == "Windows Update")
                     {
                         ClassGlobals.ListeFichiersWU.Add(file);
-                        ClassGlobals.TailleWU += new FileInfo(file).Length;
+                        ClassGlobals.TailleWU += Taille;
                     }
                     if (Choix == "Dossier %temp%")
                     {
                         ClassGlobals.ListeFichiersTemp.Add(file);
-                        ClassGlobals.TailleTemp += new FileInfo(file).Length;
+                        ClassGlobals.TailleTemp += Taille;
                     }
                     if (Choix == "nVidia")
                     {
                         ClassGlobals.ListeFichiersnVidia.Add(file);
-                        ClassGlobals.TaillenVidia += new FileInfo(file).Length;
+                        ClassGlobals.TaillenVidia += Taille;
                     }
                     if (Choix == "Log Windows")
                     {
                         ClassGlobals.ListeFichiersLogWindows.Add(file);
-                        ClassGlobals.TailleLogWindows += new FileInfo(file).Length;
+                        ClassGlobals.TailleLogWindows += Taille;
                     }
                 }
 
