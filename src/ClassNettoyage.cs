@@ -16,23 +16,13 @@ namespace RapidTools
         /// </summary>
         public static void CasesACocher()
         {
-            if (WindowNettoyage.Instance == null) return;
             var Window = WindowNettoyage.Instance;
+            if (Window == null) return;
 
-            if (Window != null)
-                Window.CheckBoxWindowsUpdate.IsChecked = ClassGlobals.CaseWindowsUpdate;
-
-            Window = WindowNettoyage.Instance;
-            if (Window != null)
-                Window.CheckBoxDossierTemp.IsChecked = ClassGlobals.CaseDossierTemp;
-
-            Window = WindowNettoyage.Instance;
-            if (Window != null)
-                Window.CheckBoxnVidia.IsChecked = ClassGlobals.CaseNvidia;
-
-            Window = WindowNettoyage.Instance;
-            if (Window != null)
-                Window.CheckBoxLogWindows.IsChecked = ClassGlobals.CaseLogs;
+            Window.CheckBoxWindowsUpdate.IsChecked = ClassGlobals.CaseWindowsUpdate;
+            Window.CheckBoxDossierTemp.IsChecked = ClassGlobals.CaseDossierTemp;
+            Window.CheckBoxnVidia.IsChecked = ClassGlobals.CaseNvidia;
+            Window.CheckBoxLogWindows.IsChecked = ClassGlobals.CaseLogs;
         }
 
         
