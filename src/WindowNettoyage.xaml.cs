@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Application = System.Windows.Application;
 using File = System.IO.File;
-using UserControl = System.Windows.Controls.UserControl;
 
 namespace RapidTools
 {
