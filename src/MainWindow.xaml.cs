@@ -92,7 +92,7 @@ namespace RapidTools
                 // wherever they appear in the text.
                 MaRegistre = MaRegistre.Replace("HKCR", "HKEY_CLASSES_ROOT").Replace("HKCU", "HKEY_CURRENT_USER").Replace("HKLM", "HKEY_LOCAL_MACHINE");
 
-                if (MaRegistre != null && MaRegistre?.Contains("HKEY", StringComparison.CurrentCultureIgnoreCase) == true)
+                if (MaRegistre.Contains("HKEY", StringComparison.CurrentCultureIgnoreCase))
                 {
                     // LastKey is written before regedit starts because regedit opens at the key
                     // stored there.
@@ -151,7 +151,7 @@ namespace RapidTools
                 case 1:
                     if (MessageBox.Show("Une jour mise à jour est disponible.", "Vérifier les mises à jour", MessageBoxButton.YesNo, MessageBoxImage.Information) == MessageBoxResult.Yes)
                     {
-                        string SiteWeb = "http://softwares.example/software.php?ID=" + ClassUpdate.ID.ToString();
+                        string SiteWeb = "http://softwares.example/software.php?ID=" + ClassUpdate.ID;
                         System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = SiteWeb, UseShellExecute = true });
                     }
                     break;
